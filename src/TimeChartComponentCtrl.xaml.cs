@@ -66,7 +66,88 @@ namespace TimeChartComponent
 
     #region Public Classes
 
+    #region 列挙型
+
+    /// <summary>
+    /// ホストへのリクエストコマンド
+    /// </summary>
+    public enum RequestCommands
+        {
+        Nothing,
+        GridZoomTall,
+        GridZoomShort,
+        GridZoomNarrow,
+        GridZoomWide,
+        GridZoomIn,
+        GridZoomOut,
+        RangeZoomIn,
+        RangeZoomOut,
+        RangeMoveUp,
+        RangeMoveDown,
+        DataPerGridIncrease,
+        DataPerGridDecrease,
+        TScaleZoomIn,
+        TScaleZoomOut,
+        Find,
+        FindPrev,
+        Jump,
+        Open,
+        Save,
+        }
+
+    #endregion
+
+    #region イベント用デリゲート
+
+    public delegate void ChartPropertyChangedEventHandler ( ChartDataProperty sender, ChartPropertyChangedEventArgs e );
+    public delegate void XAxisPropertyChangedEventHandler ( XAxisDataProperty sender, XAxisPropertyChangedEventArgs e );
+    public delegate void YAxisPropertyChangedEventHandler ( YAxisDataProperty sender, YAxisPropertyChangedEventArgs e );
+    public delegate void CursorPropertyChangedEventHandler ( CursorDataProperty sender, CursorPropertyChangedEventArgs e );
+    public delegate void SeriesPropertyChangedEventHandler ( SeriesDataProperty sender, SeriesPropertyChangedEventArgs e );
+    public delegate void SeriesPropertyChangeRequestEventHandler ( SeriesDataProperty sender, SeriesPropertyChangeRequestEventArgs e );
+    public delegate void SystemKeyPressedEventHandler ( object sender, SystemKeyPressedEventArgs e );
+    public delegate void FunctionRequestEventHandler ( object sender, FunctionRequestEventArgs e );
+
+    #endregion
+
     #region イベント用クラス
+
+    /// <summary>
+    /// 系列プロパティ変更リクエストイベント引数クラス
+    /// </summary>
+    public class SeriesPropertyChangeRequestEventArgs : EventArgs
+        {
+
+        #region コンストラクタ・デストラクタ
+
+        /// <summary>
+        /// コンストラクタ
+        /// </summary>
+        /// <param name="index">系列インデックス</param>
+        /// <param name="name">系列名</param>
+        public SeriesPropertyChangeRequestEventArgs ( int index, string name )
+            {
+            Index = index;
+            Name = name;
+            }
+
+        #endregion
+
+        #region プロパティ
+
+        /// <summary>
+        /// 系列インデックス
+        /// </summary>
+        public int Index { get; private set; }
+
+        /// <summary>
+        /// 系列名
+        /// </summary>
+        public string Name { get; private set; }
+
+        #endregion
+
+        }
 
     /// <summary>
     /// ファンクションリクエストイベント引数クラス

@@ -579,6 +579,7 @@ namespace TimeChartComponent
             Single,     // 32bit浮動小数点値
             Hex,        // 16進数値
             Binary,     // 2進数値
+            Null,       // データなし
         }
 
         public enum DistanceUnitTypes
