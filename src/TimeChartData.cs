@@ -351,7 +351,7 @@ namespace TimeChartComponent
                 case "ChartPanelColor":
                     NotifyChartPropertyChanged(sender as ChartDataProperty, new ChartPropertyChangedEventArgs(ChartViewPropertyIndex.IndexOfChartPanelColor));
                     break;
-                case "fGridLineColor":
+                case "GridLineColor":
                     NotifyChartPropertyChanged(sender as ChartDataProperty, new ChartPropertyChangedEventArgs(ChartViewPropertyIndex.IndexOfGridLineColor));
                     break;
                 case "ScaleLineColor":
@@ -401,7 +401,7 @@ namespace TimeChartComponent
             NotifyPropertyChanged("YAxis");
             switch (e.PropertyName)
             {
-                case "YAxisMaxGridCount":
+                case "YAxisTotalGridCount":
                     NotifyYAxisPropertyChanged(sender as YAxisDataProperty, new YAxisPropertyChangedEventArgs(YAxisPropertyIndex.IndexOfYAxisMaxGridCount));
                     break;
 
@@ -456,7 +456,7 @@ namespace TimeChartComponent
         }
 
         /// <summary>
-        /// Series added later are not given the current GraphEdgeMode here.
+        /// Series added later are given the current GraphEdgeMode here.
         /// </summary>
         private void Series_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
@@ -473,6 +473,7 @@ namespace TimeChartComponent
                 foreach (var data in e.NewItems)
                 {
                     (data as SeriesData).PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(SeriesData_PropertyChanged);
+                    (data as SeriesData).Series.GraphEdgeMode = ChartView.GraphEdgeMode;
                 }
             }
             if (null != e.OldItems)

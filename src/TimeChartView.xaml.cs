@@ -77,6 +77,15 @@ namespace TimeChartComponent
                 { new CommandKey(Key.Next, false, false), RequestCommands.Nothing },
             };
             InitializeComponent();
+
+            // The view relays ChartData's changes and the board's menu requests to its host.
+            ChartData.CollectionChanged += ChartData_CollectionChanged;
+            ChartData.ChartPropertyChanged += ChartData_ChartPropertyChanged;
+            ChartData.XAxisPropertyChanged += ChartData_XAxisPropertyChanged;
+            ChartData.YAxisPropertyChanged += ChartData_YAxisPropertyChanged;
+            ChartData.CursorPropertyChanged += ChartData_CursorPropertyChanged;
+            ChartData.SeriesPropertyChanged += ChartData_SeriesPropertyChanged;
+            ChartBoard.FunctionRequest += ChartBoard_FunctionRequest;
         }
 
         /// <summary>
@@ -276,6 +285,11 @@ namespace TimeChartComponent
                     }
                     break;
             }
+        }
+
+        private void ChartBoard_FunctionRequest(object sender, FunctionRequestEventArgs e)
+        {
+            NotifyFunctionRequest(e.Command);
         }
 
         private void SeriesScale_ScaleDoubleClicked(SeriesDataProperty property, EventArgs e)

@@ -314,6 +314,9 @@ namespace TimeChartComponent.Controls
                 case "Visibled":
                     this.DrawGraph();
                     break;
+                case "GraphEdgeMode":
+                    System.Windows.Media.RenderOptions.SetEdgeMode(this.GraphLine, this.Series.GraphEdgeMode);
+                    break;
                 case "Selected":
                     // A selected series is raised above the others so its line can be picked and
                     // dragged.
@@ -332,6 +335,12 @@ namespace TimeChartComponent.Controls
         /// </summary>
         private void SetValues()
         {
+            // Without a chart there is no unit yet, so all values are kept as in the constructor.
+            if (this.ChartData == null)
+            {
+                this.ChartValues = this.Values.GetItems();
+                return;
+            }
             switch (this.ChartData.XAxis.XAxisUnitType)
             {
                 case TimeChartData.XAxisUnitTypes.SamplingNumber:

@@ -73,15 +73,15 @@ namespace TimeChartComponent.Controls
 			// ラベルのジオメトリーを初期化
 			InitializeGeometry();
 
-			// コントロールのデータコンテキストをこのオブジェクトに指定
-			this.LayoutRoot.DataContext = this;
-			// The Path binds to LabelGeometry, so its DataContext must be this control.
-			this.LabelTitle.DataContext = this;
-			this.LabelBoard.DataContext = this;
-
 			// 対象となるシリーズデータを保持
 			this.Series = series;
 			this.Series.PropertyChanged += this.Series_PropertyChanged;
+
+			// コントロールのデータコンテキストをこのオブジェクトに指定
+			this.LayoutRoot.DataContext = this;
+			// The Path binds to LabelGeometry and Series, so its DataContext must be this control.
+			this.LabelTitle.DataContext = this;
+			this.LabelBoard.DataContext = this;
 
 			// ラベルのタイトルを設定
 			SetTitle();

@@ -20,6 +20,8 @@ namespace TimeChartComponent.Controls
         public ChartSeriesScale(SeriesDataProperty series)
         {
             InitializeComponent();
+            Series = series;
+            Series.PropertyChanged += new PropertyChangedEventHandler(Series_PropertyChanged);
             // Bindings on Series.* in the XAML resolve against this control, not against the
             // series.
             LayoutRoot.DataContext = this;
@@ -28,8 +30,6 @@ namespace TimeChartComponent.Controls
             ScaleMax.DataContext = this;
             ValueMin.DataContext = this;
             ValueMax.DataContext = this;
-            Series = series;
-            Series.PropertyChanged += new PropertyChangedEventHandler(Series_PropertyChanged);
         }
 
         /// <summary>

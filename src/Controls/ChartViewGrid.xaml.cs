@@ -87,6 +87,7 @@ namespace TimeChartComponent.Controls
                 // Graph and label share the same top, so the label lines up with its graph.
                 SetPosition(data.SeriesLabel, data.Series.ScaleMaxGrid);
                 SetPosition(data.SeriesGraph, data.Series.ScaleMaxGrid);
+                SetSize(data.SeriesGraph);
             }
 
             // 変更イベントの追加
@@ -241,6 +242,7 @@ namespace TimeChartComponent.Controls
             for (var y = beginY; y <= BaseBoard.ActualHeight; y += stepY)
             {
                 Line line = new Line();
+                line.DataContext = this.ChartData;
                 line.SetBinding(Shape.StrokeProperty, new Binding("ChartView.GridLineColor") { Converter = this.Resources["BrushConverter"] as ColorToBrushConverter });
                 line.SnapsToDevicePixels = true;
                 line.StrokeThickness = 0.2d;
