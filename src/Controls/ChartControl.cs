@@ -57,7 +57,7 @@ namespace TimeChartComponent.Controls
     #endregion
 
     #region ChartData Changed
-    protected void OnChartDataChanged(DependencyPropertyChangedEventArgs e)
+    protected virtual void OnChartDataChanged(DependencyPropertyChangedEventArgs e)
     {
       // Detach from the replaced data first, so it stops driving this control. A fresh delegate
       // still unsubscribes because delegates with the same target and method compare equal.

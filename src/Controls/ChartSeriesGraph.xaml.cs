@@ -46,7 +46,7 @@ namespace TimeChartComponent.Controls
             this.Values = values;
             this.Values.CollectionChanged += new System.Collections.Specialized.NotifyCollectionChangedEventHandler(Values_CollectionChanged);
             // The initial list is taken without an X-axis unit; SetValues replaces it when the
-            // unit type or value changes.
+            // graph receives its ChartData and when the unit type or value changes.
             this.ChartValues = this.Values.GetItems();
 
             // グラフジオメトリ、グラフパス、グラフセグメント
@@ -112,6 +112,18 @@ namespace TimeChartComponent.Controls
     #region "イベント通知処理"
     public partial class ChartSeriesGraph : ChartControl
     {
+        /// <summary>
+        /// チャートデータ変更時
+        /// </summary>
+        /// <param name="e">変更内容</param>
+        protected override void OnChartDataChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnChartDataChanged(e);
+            // Values filled before the series joined the chart are resampled with its X-axis unit.
+            this.SetValues();
+            this.DrawGraph();
+        }
+
         /// <summary>
         /// X軸プロパティ変更時
         /// </summary>

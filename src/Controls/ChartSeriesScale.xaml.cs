@@ -229,6 +229,7 @@ namespace TimeChartComponent.Controls
                 case "ScaleMinValue":
                 case "DataType":
                 case "ScaleInterval":
+                case "DecimalPlace":
                     DrawScale();
                     break;
                 case "Selected":
