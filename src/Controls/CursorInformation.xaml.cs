@@ -308,6 +308,23 @@ namespace TimeChartComponent.Controls
         }
 
         /// <summary>
+        /// X軸プロパティが変更された時に呼ばれる
+        /// </summary>
+        protected override void OnXAxisPropertyChanged(string name)
+        {
+            // Every distance is read from the scale times, so new times refresh all six.
+            if (name == "XAxisScaleTimes")
+            {
+                this.NotifyPropertyChanged("CursorDistanceAtoB");
+                this.NotifyPropertyChanged("CursorDistance0toA");
+                this.NotifyPropertyChanged("CursorDistance0toB");
+                this.NotifyPropertyChanged("CursorDistance0toT");
+                this.NotifyPropertyChanged("CursorDistanceAtoT");
+                this.NotifyPropertyChanged("CursorDistanceBtoT");
+            }
+        }
+
+        /// <summary>
         /// 表示サイズを調整する
         /// </summary>
         private void ControlAdjust()
@@ -435,7 +452,7 @@ namespace TimeChartComponent.Controls
         /// </summary>
         private void Distance1_DoubleClicked(object sender, EventArgs e)
         {
-            this.DistanceUnitTypeAtoB = NextUnitType(this.DistanceUnitTypeAtoB);
+            this.DistanceUnitTypeAtoB = NextUnitType(this.distanceUnitTypes[0]);
         }
 
         /// <summary>
@@ -443,7 +460,7 @@ namespace TimeChartComponent.Controls
         /// </summary>
         private void Distance2_DoubleClicked(object sender, EventArgs e)
         {
-            this.DistanceUnitType0toA = NextUnitType(this.DistanceUnitType0toA);
+            this.DistanceUnitType0toA = NextUnitType(this.distanceUnitTypes[1]);
         }
 
         /// <summary>
@@ -451,7 +468,7 @@ namespace TimeChartComponent.Controls
         /// </summary>
         private void Distance3_DoubleClicked(object sender, EventArgs e)
         {
-            this.DistanceUnitType0toB = NextUnitType(this.DistanceUnitType0toB);
+            this.DistanceUnitType0toB = NextUnitType(this.distanceUnitTypes[2]);
         }
 
         /// <summary>
@@ -459,7 +476,7 @@ namespace TimeChartComponent.Controls
         /// </summary>
         private void Distance4_DoubleClicked(object sender, EventArgs e)
         {
-            this.DistanceUnitType0toT = NextUnitType(this.DistanceUnitType0toT);
+            this.DistanceUnitType0toT = NextUnitType(this.distanceUnitTypes[3]);
         }
 
         /// <summary>
@@ -467,7 +484,7 @@ namespace TimeChartComponent.Controls
         /// </summary>
         private void Distance5_DoubleClicked(object sender, EventArgs e)
         {
-            this.DistanceUnitTypeAtoT = NextUnitType(this.DistanceUnitTypeAtoT);
+            this.DistanceUnitTypeAtoT = NextUnitType(this.distanceUnitTypes[4]);
         }
 
         /// <summary>
@@ -475,7 +492,7 @@ namespace TimeChartComponent.Controls
         /// </summary>
         private void Distance6_DoubleClicked(object sender, EventArgs e)
         {
-            this.DistanceUnitTypeBtoT = NextUnitType(this.DistanceUnitTypeBtoT);
+            this.DistanceUnitTypeBtoT = NextUnitType(this.distanceUnitTypes[5]);
         }
 
     }
