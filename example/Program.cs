@@ -24,6 +24,8 @@ namespace TimeChartExample
 
             var times = Enumerable.Range(0, SAMPLE_COUNT).Select(i => new ScaleTimeProperty(i, TimeSpan.FromTicks(SAMPLE_PERIOD.Ticks * i))).ToList();
             chart.XAxis.XAxisScaleTimes = times;
+            // The view's grids together span all the samples, so the cursors below are on the board.
+            chart.XAxis.XAxisGridDataCount = SAMPLE_COUNT / chart.XAxis.XAxisViewGridCount;
 
             var wave = AddSeries(chart, "Wave", Colors.Blue, TimeChartData.DataTypes.Double, -1, 1, 30, 45);
             var count = AddSeries(chart, "Count", Colors.DarkGreen, TimeChartData.DataTypes.Signed, 0, 1000, 12, 27);
