@@ -75,11 +75,11 @@ namespace TimeChartComponent
             Items.AddRange(values);
 
             // The event reports the whole batch, with the position of its first element as the
-            // start index.
+            // start index; an empty batch starts at the end.
             NotifyCollectionChangedEventArgs arg = new NotifyCollectionChangedEventArgs(
                 NotifyCollectionChangedAction.Add,
                 i,
-                Items.IndexOf(i[0]));
+                Items.Count - i.Count);
 
             NotifyCollectionChanged(arg);
         }
@@ -96,7 +96,7 @@ namespace TimeChartComponent
             NotifyCollectionChangedEventArgs arg = new NotifyCollectionChangedEventArgs(
                 NotifyCollectionChangedAction.Add,
                 i,
-                Items.IndexOf(i[0]));
+                Items.Count - i.Count);
 
             NotifyCollectionChanged(arg);
         }

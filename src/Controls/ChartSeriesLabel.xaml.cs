@@ -221,6 +221,8 @@ namespace TimeChartComponent.Controls
 				case "LabelMode":
 					// ラベルのタイトルを更新
 					SetTitle();
+					// The new title is measured first, so the size below uses its width, not the old one.
+					this.LabelTitle.UpdateLayout();
 					// ラベルのサイズを更新
 					SetSize();
 					break;

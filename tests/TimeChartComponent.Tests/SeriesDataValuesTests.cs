@@ -47,6 +47,8 @@ namespace TimeChartComponent.Tests
 
             values.AddItem(given);
             values.AddItems(new[] { new SeriesDataValue(1, 2, TimeSpan.Zero), new SeriesDataValue(2, 3, TimeSpan.Zero) });
+            values.AddItems(new SeriesDataValue[0]);
+            values.AddItems(new List<SeriesDataValue>());
             values.Clear();
 
             var stored = (SeriesDataValue)events[0].NewItems[0];
@@ -54,9 +56,10 @@ namespace TimeChartComponent.Tests
             Assert.Equal((given.Index, given.Value, given.Time), (stored.Index, stored.Value, stored.Time));
             Assert.Equal(1, events[1].NewStartingIndex);
             Assert.Equal(2, events[1].NewItems.Count);
-            Assert.Equal(NotifyCollectionChangedAction.Remove, events[2].Action);
-            Assert.Same(stored, events[2].OldItems[0]);
-            Assert.Equal(3, events[2].OldItems.Count);
+            Assert.Equal((3, 0, 3, 0), (events[2].NewStartingIndex, events[2].NewItems.Count, events[3].NewStartingIndex, events[3].NewItems.Count));
+            Assert.Equal(NotifyCollectionChangedAction.Remove, events[4].Action);
+            Assert.Same(stored, events[4].OldItems[0]);
+            Assert.Equal(3, events[4].OldItems.Count);
             Assert.Equal(0, values.Count);
         }
     }
