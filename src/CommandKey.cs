@@ -19,16 +19,16 @@ namespace TimeChartComponent {
 
         #region 演算子オーバーロード
         public static bool operator ==(CommandKey command1, CommandKey command2) {
-            return (command1.InputKey == command2.InputKey && command1.IsPressControl == command2.IsPressControl && command1.IsPressShift == command2.IsPressShift);
+            return (command1?.InputKey == command2?.InputKey && command1?.IsPressControl == command2?.IsPressControl && command1?.IsPressShift == command2?.IsPressShift);
         }
         public static bool operator !=(CommandKey command1, CommandKey command2) {
-            // Exact negation of the equality operator above.
-            return (command1.InputKey != command2.InputKey || command1.IsPressControl != command2.IsPressControl || command1.IsPressShift != command2.IsPressShift);
+            // Exact negation of the equality operator above; a null key equals only null.
+            return (command1?.InputKey != command2?.InputKey || command1?.IsPressControl != command2?.IsPressControl || command1?.IsPressShift != command2?.IsPressShift);
         }
         #endregion
         public override bool Equals(object o) {
-            CommandKey command = (CommandKey)o;
-            return this.InputKey == command.InputKey && this.IsPressControl == command.IsPressControl && this.IsPressShift == command.IsPressShift;
+            CommandKey command = o as CommandKey;
+            return this.InputKey == command?.InputKey && this.IsPressControl == command?.IsPressControl && this.IsPressShift == command?.IsPressShift;
         }
         public override int GetHashCode() {
             // Only the key feeds the hash, so Ctrl+S and S share a hash but still compare unequal;

@@ -89,6 +89,7 @@ namespace TimeChartComponent
         TScaleZoomIn,
         TScaleZoomOut,
         Find,
+        FindNext,
         FindPrev,
         Jump,
         Open,

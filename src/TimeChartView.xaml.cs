@@ -70,7 +70,7 @@ namespace TimeChartComponent
                 { new CommandKey(Key.Down, false, false), RequestCommands.Nothing },
                 { new CommandKey(Key.Left, false, false), RequestCommands.Nothing },
                 { new CommandKey(Key.Right, false, false), RequestCommands.Nothing },
-                { new CommandKey(Key.F3, false, false), RequestCommands.FindPrev },
+                { new CommandKey(Key.F3, false, false), RequestCommands.FindNext },
                 { new CommandKey(Key.Home, false, false), RequestCommands.Nothing },
                 { new CommandKey(Key.End, false, false), RequestCommands.Nothing },
                 { new CommandKey(Key.Prior, false, false), RequestCommands.Nothing },
