@@ -51,6 +51,7 @@ namespace TimeChartComponent
                 {
                     yAxisViewGridCount = newvalue;
                     NotifyPropertyChanged("YAxisViewGridCount");
+                    NotifyPropertyChanged("YAxisViewEndPosition");
 
                     // A larger view can pass the total, so the end is clamped again.
                     if (YAxisViewEndPosition > YAxisTotalGridCount)
