@@ -272,8 +272,8 @@ namespace TimeChartComponent.Controls
             // Capturing keeps MouseMove events coming while the pointer leaves the thin line
             // during a drag.
             this.GraphLine.CaptureMouse();
-            // The start Y is kept for the whole drag; each move measures the total offset from it,
-            // not an increment.
+            // The start Y is kept for the whole drag in this graph's own coordinates. The board
+            // moves the graph with each grid shift, so each move measures only what is left.
             this.MouseMoveStartPosition = e.GetPosition(this).Y;
             e.Handled = true;
         }
