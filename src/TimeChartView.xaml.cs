@@ -440,8 +440,9 @@ namespace TimeChartComponent
                         ChartData.SetViewPosition(TimeChartData.ViewTargets.End);
                         break;
                     case Key.Prior:
-                        // Page Up raises the view end by one page of YAxisViewGridCount. Page Down
-                        // instead lowers the view top by the same amount.
+                        // Page Up raises the view end by one page of YAxisViewGridCount; the end
+                        // setter moves the top with it, so the view scrolls and keeps its size.
+                        // Page Down lowers the view top by the same amount.
                         ChartData.YAxis.YAxisViewEndPosition += ChartData.YAxis.YAxisViewGridCount;
                         break;
                     case Key.Next:

@@ -91,6 +91,8 @@ namespace TimeChartComponent.Controls
             // The +1 makes the max row inclusive. Max(1, ...) keeps the height positive when max
             // is below min.
             scale.Height = Math.Max(1, top - bottom);
+            // A strip sets its width again from its own labels when it resizes, so AdjustWidth
+            // still makes the panel follow the widest strip.
             scale.Width = Math.Max(1, this.ActualWidth);
             Canvas.SetBottom(scale, bottom);
         }
