@@ -445,12 +445,12 @@ namespace TimeChartComponent.Controls
                 case ModifierKey.Contorol:
                     // One wheel notch is Delta 120. Integer division makes partial deltas below
                     // 120 change nothing.
-                    ChartData.XAxis.XAxisViewGridCount -= e.Delta / 120;
-                    ChartData.YAxis.YAxisViewGridCount -= e.Delta / 120;
+                    ChartData.XAxis.XAxisViewGridCount -= e.Delta / WHEEL_SPAN;
+                    ChartData.YAxis.YAxisViewGridCount -= e.Delta / WHEEL_SPAN;
                     e.Handled = true;
                     break;
                 case ModifierKey.Nothing:
-                    ChartData.YAxis.YAxisViewTopPosition += e.Delta / 120;
+                    ChartData.YAxis.YAxisViewTopPosition += e.Delta / WHEEL_SPAN;
                     e.Handled = true;
                     break;
             }

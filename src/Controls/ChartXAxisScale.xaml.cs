@@ -148,17 +148,17 @@ namespace TimeChartComponent.Controls
                 case ModifierKey.Contorol:
                     // One wheel notch is 120 in Delta; Ctrl with the wheel forward shows fewer
                     // grids, which zooms in.
-                    this.ChartData.XAxis.XAxisViewGridCount -= e.Delta / 120;
+                    this.ChartData.XAxis.XAxisViewGridCount -= e.Delta / WHEEL_SPAN;
                     e.Handled = true;
                     break;
                 case ModifierKey.Shift:
                     // Shift changes how many samples one grid spans, and Ctrl+Shift changes
                     // XAxisUnitValue, by one per notch each way.
-                    this.ChartData.XAxis.XAxisGridDataCount += e.Delta / 120;
+                    this.ChartData.XAxis.XAxisGridDataCount += e.Delta / WHEEL_SPAN;
                     e.Handled = true;
                     break;
                 case ModifierKey.CtrlShift:
-                    this.ChartData.XAxis.XAxisUnitValue += e.Delta / 120;
+                    this.ChartData.XAxis.XAxisUnitValue += e.Delta / WHEEL_SPAN;
                     e.Handled = true;
                     break;
             }

@@ -384,7 +384,7 @@ namespace TimeChartComponent.Controls
             if ( !Slider.IsMouseCaptured )
                 {
                 // ホイールの回転量をグリッド数分だけ移動
-                ChartData.XAxis.XAxisViewTopPosition += e.Delta / 120;
+                ChartData.XAxis.XAxisViewTopPosition += e.Delta / WHEEL_SPAN;
 
                 // Marked handled so the wheel does not also scroll an outer container. One
                 // standard notch (delta 120) moves one grid, and smaller deltas drop to 0 by

@@ -136,7 +136,7 @@ namespace TimeChartComponent.Controls
                 case ModifierKey.Contorol:
                     // One wheel notch reports 120, so each notch changes the row count by one.
                     // Scrolling up shows fewer rows, which zooms in.
-                    ChartData.YAxis.YAxisViewGridCount -= e.Delta / 120;
+                    ChartData.YAxis.YAxisViewGridCount -= e.Delta / WHEEL_SPAN;
                     e.Handled = true;
                     break;
             }

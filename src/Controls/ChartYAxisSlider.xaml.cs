@@ -131,7 +131,7 @@ namespace TimeChartComponent.Controls
         // WPF reports a standard wheel notch as a Delta of 120, so one notch moves the window by
         // one grid. Both operands are ints, so the division truncates; a Delta of 60 moves
         // nothing.
-        ChartData.YAxis.YAxisViewTopPosition += e.Delta / 120;
+        ChartData.YAxis.YAxisViewTopPosition += e.Delta / WHEEL_SPAN;
         e.Handled = true;
       }
     }

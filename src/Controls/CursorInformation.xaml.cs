@@ -332,7 +332,7 @@ namespace TimeChartComponent.Controls
             // The width left after XAxisUnit is split into six equal columns, less Criterion's
             // horizontal margin; for example 700 wide with a 100 unit column and margins of 5 and
             // 5 gives 100 - 10 = 90.
-            double width = (this.ActualWidth - this.XAxisUnit.ActualWidth) / 6 - (this.Criterion.Margin.Left + this.Criterion.Margin.Right);
+            double width = (this.ActualWidth - this.XAxisUnit.ActualWidth) / DISTANCE_COUNT - (this.Criterion.Margin.Left + this.Criterion.Margin.Right);
             // Each box is kept between 0 and Criterion's width, so a narrow control never produces
             // a negative Width.
             Distance1.Width = Math.Max(0, Math.Min(Criterion.ActualWidth, width));
