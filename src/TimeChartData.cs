@@ -166,17 +166,17 @@ namespace TimeChartComponent
                 switch (position)
                 {
                     case ViewPositions.Left:
-                        XAxis.XAxisViewTopPosition = (double)SetIndex / (double)XAxis.XAxisGridDataCount;
+                        XAxis.XAxisViewTopPosition = (double)SetIndex / XAxis.XAxisGridDataCount;
                         break;
                     case ViewPositions.Default:
                     case ViewPositions.Center:
                         // Centring moves the view's left edge back by half the visible grid count.
                         // For example, grid 5.0 with 4 visible grids gives a left edge of 3.0.
-                        XAxis.XAxisViewTopPosition = (double)SetIndex / (double)XAxis.XAxisGridDataCount - (XAxis.XAxisViewGridCount / 2);
+                        XAxis.XAxisViewTopPosition = (double)SetIndex / XAxis.XAxisGridDataCount - (XAxis.XAxisViewGridCount / 2);
                         break;
                     case ViewPositions.Right:
                         // Right pins the view's end edge to the target instead of its top edge.
-                        XAxis.XAxisViewEndPosition = (double)SetIndex / (double)XAxis.XAxisGridDataCount;
+                        XAxis.XAxisViewEndPosition = (double)SetIndex / XAxis.XAxisGridDataCount;
                         break;
                 }
             }
@@ -258,7 +258,7 @@ namespace TimeChartComponent
 
                 // Grid position of the new cursor, compared with the view edges. The view scrolls
                 // only when the cursor leaves it, aligning it with the edge it crossed.
-                var CurPosA = (double)PreviousIndexA / (double)XAxis.XAxisGridDataCount;
+                var CurPosA = (double)PreviousIndexA / XAxis.XAxisGridDataCount;
                 if (XAxis.XAxisViewTopPosition > CurPosA)
                 {
                     SetViewPosition(ViewTargets.CursorA, ViewPositions.Left);
@@ -281,7 +281,7 @@ namespace TimeChartComponent
                 int PreviousIndexB = Math.Max(0, Math.Min(FindResultB + move, SamplingTable.Count - 1));
                 Cursors.CursorDataB = SamplingTable[PreviousIndexB].Index;
 
-                var CurPosB = (double)PreviousIndexB / (double)XAxis.XAxisGridDataCount;
+                var CurPosB = (double)PreviousIndexB / XAxis.XAxisGridDataCount;
                 if (XAxis.XAxisViewTopPosition > CurPosB)
                 {
                     SetViewPosition(ViewTargets.CursorB, ViewPositions.Left);
@@ -470,17 +470,17 @@ namespace TimeChartComponent
             // unsubscribed so they stop being relayed.
             if (null != e.NewItems)
             {
-                foreach (var data in e.NewItems)
+                foreach (SeriesData data in e.NewItems)
                 {
-                    (data as SeriesData).PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(SeriesData_PropertyChanged);
-                    (data as SeriesData).Series.GraphEdgeMode = ChartView.GraphEdgeMode;
+                    data.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(SeriesData_PropertyChanged);
+                    data.Series.GraphEdgeMode = ChartView.GraphEdgeMode;
                 }
             }
             if (null != e.OldItems)
             {
-                foreach (var data in e.OldItems)
+                foreach (SeriesData data in e.OldItems)
                 {
-                    (data as SeriesData).PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(SeriesData_PropertyChanged);
+                    data.PropertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(SeriesData_PropertyChanged);
                 }
             }
 
@@ -505,40 +505,40 @@ namespace TimeChartComponent
             switch (e.PropertyName)
             {
                 case "PrimaryKey":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfPrimaryKey));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfPrimaryKey));
                     break;
                 case "Index":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfSeriesIndex));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfSeriesIndex));
                     break;
                 case "SeriesName":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfSeriesName));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfSeriesName));
                     break;
                 case "SeriesColor":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfSeriesColor));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfSeriesColor));
                     break;
                 case "ScaleMinValue":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfScaleMinValue));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfScaleMinValue));
                     break;
                 case "ScaleMaxValue":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfScaleMaxValue));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfScaleMaxValue));
                     break;
                 case "ScaleMinGrid":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfScaleMinGrid));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfScaleMinGrid));
                     break;
                 case "ScaleMaxGrid":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfScaleMaxGrid));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfScaleMaxGrid));
                     break;
                 case "ScaleInterval":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfScaleInterval));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfScaleInterval));
                     break;
                 case "DataType":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfDataType));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfDataType));
                     break;
                 case "DecimalPlace":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfDecimalPlace));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfDecimalPlace));
                     break;
                 case "Visibled":
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfVisibled));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfVisibled));
                     break;
                 case "Selected":
                     // Selecting a series deselects all others, keeping at most one selected. Each
@@ -555,7 +555,7 @@ namespace TimeChartComponent
                             }
                         }
                     }
-                    NotifySeriesPropertyChanged(((SeriesData)sender).Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfSelected));
+                    NotifySeriesPropertyChanged(sd.Series, new SeriesPropertyChangedEventArgs(SeriesPropertyIndex.IndexOfSelected));
                     break;
             }
         }

@@ -185,16 +185,16 @@ namespace TimeChartComponent.Controls
                 {
                     case TimeChartData.DataTypes.Single:
                         // float型のため、比率計算だと途中で誤差が発生する（小数点第6位以上周辺で発生する）ので、減算と除算に分けて処理を行う
-                        double range1 = (double)this.Series.ScaleMaxValue - (double)this.Series.ScaleMinValue;
-                        double range2 = (double)this.Series.ScaleMaxValue - (double)val.Value;
+                        double range1 = this.Series.ScaleMaxValue - this.Series.ScaleMinValue;
+                        double range2 = this.Series.ScaleMaxValue - val.Value;
                         // A zero-width scale gives ratio 1, so every point sits on the bottom edge
                         // instead of dividing by zero.
                         Y = this.ActualHeight * ((range1 != 0) ? (range2 / range1) : 1);
                         break;
                     case TimeChartData.DataTypes.Double:
                         // オーバーフローを避けるため、10で割ってから減算を行う
-                        double range3 = (double)this.Series.ScaleMaxValue / 10 - (double)this.Series.ScaleMinValue / 10;
-                        double range4 = (double)this.Series.ScaleMaxValue / 10 - (double)val.Value / 10;
+                        double range3 = this.Series.ScaleMaxValue / 10 - this.Series.ScaleMinValue / 10;
+                        double range4 = this.Series.ScaleMaxValue / 10 - val.Value / 10;
                         Y = this.ActualHeight * ((range3 != 0) ? (range4 / range3) : 1);
                         break;
                     case TimeChartData.DataTypes.Bit:

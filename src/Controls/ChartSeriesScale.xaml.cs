@@ -40,7 +40,7 @@ namespace TimeChartComponent.Controls
         private void DrawScale()
         {
             // 为使网格两端紧靠坐标系两端,最外侧的刻度不绘制。
-            int count = Math.Max(0, (int)Math.Ceiling((double)Series.ScaleGridCount / (double)Series.ScaleInterval) - 1);
+            int count = Math.Max(0, (int)Math.Ceiling((double)Series.ScaleGridCount / Series.ScaleInterval) - 1);
             // 生成或修改刻度
             if (ScaleBoard.Children.Count != count * 2)
                 NewdrawScale();
@@ -180,35 +180,35 @@ namespace TimeChartComponent.Controls
             {
                 case TimeChartData.DataTypes.Unsigned:
                     // 已实现
-                    double unsignedStep = (double)(Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
+                    double unsignedStep = (Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
                     // Value example: limits 0 and 1000 with a ScaleGridCount of 10 give a step of
                     // 100, so grid 3 shows 300. The cast to an integer drops any fraction.
                     ulong u = (ulong)(Series.ScaleMinValue + grid * unsignedStep);
                     return SeriesDataProperty.FixedPointString(u, Series.DecimalPlace);
                 case TimeChartData.DataTypes.Signed:
                     // 已实现
-                    double signedStep = (double)(Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
+                    double signedStep = (Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
                     long s = (long)(Series.ScaleMinValue + grid * signedStep);
                     return SeriesDataProperty.FixedPointString(s, Series.DecimalPlace);
                 case TimeChartData.DataTypes.Single:
                     // 已实现
-                    double singleStep = ((double)Series.ScaleMaxValue - (double)Series.ScaleMinValue) / Series.ScaleGridCount;
-                    double singleValue = (double)(Series.ScaleMinValue + grid * singleStep);
+                    double singleStep = (Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
+                    double singleValue = Series.ScaleMinValue + grid * singleStep;
                     return singleValue.ToString("G7");
                 case TimeChartData.DataTypes.Double:
                     // 已实现
                     double doubleStep = (Series.ScaleMaxValue / 10d - Series.ScaleMinValue / 10d) / Series.ScaleGridCount;
-                    double doubleValue = (double)(Series.ScaleMinValue / 10d + grid * doubleStep);
+                    double doubleValue = Series.ScaleMinValue / 10d + grid * doubleStep;
                     doubleValue *= 10d;
                     return doubleValue.ToString("G16");
                 case TimeChartData.DataTypes.Hex:
                     // 已实现
-                    double hexStep = (double)(Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
+                    double hexStep = (Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
                     ulong h = (ulong)(Series.ScaleMinValue + grid * hexStep);
                     return h.ToString("X");
                 case TimeChartData.DataTypes.Binary:
                     // 已实现
-                    double binaryStep = (double)(Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
+                    double binaryStep = (Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
                     ulong b = (ulong)(Series.ScaleMinValue + grid * binaryStep);
                     // Cast to long so the base-2 overload of Convert.ToString applies. Values
                     // above long.MaxValue print as their 64-bit two's-complement pattern.

@@ -332,11 +332,11 @@ namespace TimeChartComponent.Controls
             }
             else if (pos < table.Count)
             {
-                data = (int)table[pos].Index;
+                data = table[pos].Index;
             }
             else
             {
-                data = (int)table[table.Count - 1].Index;
+                data = table[table.Count - 1].Index;
             }
             return data;
         }
@@ -439,8 +439,7 @@ namespace TimeChartComponent.Controls
 
         private void ChartBoard_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            ModifierKey modifierKey = this.GetModifierKey();
-            switch (modifierKey)
+            switch (this.GetModifierKey())
             {
                 case ModifierKey.Contorol:
                     // One wheel notch is Delta 120. Integer division makes partial deltas below

@@ -142,8 +142,7 @@ namespace TimeChartComponent.Controls
         /// </summary>
         private void ScaleCanvas_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            ModifierKey key = this.GetModifierKey();
-            switch (key)
+            switch (this.GetModifierKey())
             {
                 case ModifierKey.Contorol:
                     // One wheel notch is 120 in Delta; Ctrl with the wheel forward shows fewer

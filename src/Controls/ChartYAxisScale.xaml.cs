@@ -130,8 +130,7 @@ namespace TimeChartComponent.Controls
 
         private void ScaleBoard_MouseWheel(object sender, MouseWheelEventArgs e)
         {
-            var modifierKey = GetModifierKey();
-            switch (modifierKey)
+            switch (GetModifierKey())
             {
                 case ModifierKey.Contorol:
                     // One wheel notch reports 120, so each notch changes the row count by one.

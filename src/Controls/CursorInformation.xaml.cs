@@ -379,7 +379,7 @@ namespace TimeChartComponent.Controls
                     break;
                 case TimeChartData.DistanceUnitTypes.ElapsedTime_MS:
                     TimeSpan span = ChartData.XAxis.XAxisScaleTimes[toValue].Time - ChartData.XAxis.XAxisScaleTimes[fromValue].Time;
-                    distance = (double)span.TotalMilliseconds;
+                    distance = span.TotalMilliseconds;
                     break;
                 case TimeChartData.DistanceUnitTypes.ElapsedTime_S:
                     TimeSpan span2 = ChartData.XAxis.XAxisScaleTimes[toValue].Time - ChartData.XAxis.XAxisScaleTimes[fromValue].Time;
