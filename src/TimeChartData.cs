@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
-using TimeChartComponent;
 
 namespace TimeChartComponent
 {

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using Model = TimeChartComponent;
 
 namespace TimeChartComponent.Controls
 {
@@ -136,13 +135,13 @@ namespace TimeChartComponent.Controls
 		{
 			switch (Series.LabelMode)
 			{
-				case Model.TimeChartData.LabelModes.Hidden:
+				case TimeChartData.LabelModes.Hidden:
 					this.LabelTitle.Text = string.Empty;
 					break;
-				case Model.TimeChartData.LabelModes.Narrow:
+				case TimeChartData.LabelModes.Narrow:
 					this.LabelTitle.Text = Series.Index.ToString();
 					break;
-				case Model.TimeChartData.LabelModes.Broad:
+				case TimeChartData.LabelModes.Broad:
 					this.LabelTitle.Text = Series.SeriesName;
 					break;
 			}
@@ -156,15 +155,15 @@ namespace TimeChartComponent.Controls
 			double labelSize = 0;
 			switch (Series.LabelMode)
 			{
-				case Model.TimeChartData.LabelModes.Hidden:
+				case TimeChartData.LabelModes.Hidden:
 					labelSize = LABEL_SIZE_HIDDEN;
 					break;
-				case Model.TimeChartData.LabelModes.Narrow:
+				case TimeChartData.LabelModes.Narrow:
 					// The width is the title width plus half the title height, but never below 40.
 					// A title 30 wide and 16 high gives 38, so the width is 40.
 					labelSize = Math.Max(LABEL_SIZE_NARROW, LabelTitle.ActualWidth + (LabelTitle.ActualHeight / 2));
 					break;
-				case Model.TimeChartData.LabelModes.Broad:
+				case TimeChartData.LabelModes.Broad:
 					labelSize = Math.Max(LABEL_SIZE_BROAD, LabelTitle.ActualWidth + (LabelTitle.ActualHeight / 2));
 					break;
 			}
@@ -265,14 +264,14 @@ namespace TimeChartComponent.Controls
 				// ラベルの表示状態を切り替える
 				switch (Series.LabelMode)
 				{
-					case Model.TimeChartData.LabelModes.Hidden:
-						Series.LabelMode = Model.TimeChartData.LabelModes.Broad;
+					case TimeChartData.LabelModes.Hidden:
+						Series.LabelMode = TimeChartData.LabelModes.Broad;
 						break;
-					case Model.TimeChartData.LabelModes.Narrow:
-						Series.LabelMode = Model.TimeChartData.LabelModes.Hidden;
+					case TimeChartData.LabelModes.Narrow:
+						Series.LabelMode = TimeChartData.LabelModes.Hidden;
 						break;
-					case Model.TimeChartData.LabelModes.Broad:
-						Series.LabelMode = Model.TimeChartData.LabelModes.Narrow;
+					case TimeChartData.LabelModes.Broad:
+						Series.LabelMode = TimeChartData.LabelModes.Narrow;
 						break;
 				}
 			}

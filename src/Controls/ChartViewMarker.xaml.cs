@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
-using TimeChartComponent;
 
 #endregion
 namespace TimeChartComponent.Controls {
