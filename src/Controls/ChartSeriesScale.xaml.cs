@@ -179,35 +179,29 @@ namespace TimeChartComponent.Controls
             switch (Series.DataType)
             {
                 case TimeChartData.DataTypes.Unsigned:
-                    // 已实现
                     double unsignedStep = (Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
                     // Value example: limits 0 and 1000 with a ScaleGridCount of 10 give a step of
                     // 100, so grid 3 shows 300. The cast to an integer drops any fraction.
                     ulong u = (ulong)(Series.ScaleMinValue + grid * unsignedStep);
                     return SeriesDataProperty.FixedPointString(u, Series.DecimalPlace);
                 case TimeChartData.DataTypes.Signed:
-                    // 已实现
                     double signedStep = (Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
                     long s = (long)(Series.ScaleMinValue + grid * signedStep);
                     return SeriesDataProperty.FixedPointString(s, Series.DecimalPlace);
                 case TimeChartData.DataTypes.Single:
-                    // 已实现
                     double singleStep = (Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
                     double singleValue = Series.ScaleMinValue + grid * singleStep;
                     return singleValue.ToString("G7");
                 case TimeChartData.DataTypes.Double:
-                    // 已实现
                     double doubleStep = (Series.ScaleMaxValue / 10d - Series.ScaleMinValue / 10d) / Series.ScaleGridCount;
                     double doubleValue = Series.ScaleMinValue / 10d + grid * doubleStep;
                     doubleValue *= 10d;
                     return doubleValue.ToString("G16");
                 case TimeChartData.DataTypes.Hex:
-                    // 已实现
                     double hexStep = (Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
                     ulong h = (ulong)(Series.ScaleMinValue + grid * hexStep);
                     return h.ToString("X");
                 case TimeChartData.DataTypes.Binary:
-                    // 已实现
                     double binaryStep = (Series.ScaleMaxValue - Series.ScaleMinValue) / Series.ScaleGridCount;
                     ulong b = (ulong)(Series.ScaleMinValue + grid * binaryStep);
                     // Cast to long so the base-2 overload of Convert.ToString applies. Values
