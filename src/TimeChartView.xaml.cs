@@ -17,7 +17,7 @@ namespace TimeChartComponent
         /// Maps a key plus Ctrl and Shift state to a request. Nothing means the view handles the
         /// key itself in ChartViewBoard_KeyDown; a key absent from the table is ignored.
         /// </summary>
-        private readonly Dictionary<CommandKey, RequestCommands> COMMAND_KYES;
+        private readonly Dictionary<CommandKey, RequestCommands> COMMAND_KEYS;
 
         public event ChartPropertyChangedEventHandler ChartPropertyChanged;
         public event XAxisPropertyChangedEventHandler XAxisPropertyChanged;
@@ -32,7 +32,7 @@ namespace TimeChartComponent
         {
             // The table is built before InitializeComponent, so it exists before any key event can
             // reach ChartViewBoard_KeyDown.
-            COMMAND_KYES = new Dictionary<CommandKey, RequestCommands>
+            COMMAND_KEYS = new Dictionary<CommandKey, RequestCommands>
             {
                 // Ctrl
                 { new CommandKey(Key.Up, true, false), RequestCommands.GridZoomTall },
@@ -146,51 +146,51 @@ namespace TimeChartComponent
         /// <summary>
         /// Raised with the property as sender; with no subscriber, nothing happens.
         /// </summary>
-        protected virtual void NotifyChartPropertyChanged(ChartDataProperty propety, ChartPropertyChangedEventArgs e)
+        protected virtual void NotifyChartPropertyChanged(ChartDataProperty property, ChartPropertyChangedEventArgs e)
         {
             if (ChartPropertyChanged != null)
             {
-                ChartPropertyChanged(propety, e);
+                ChartPropertyChanged(property, e);
             }
         }
 
-        protected virtual void NotifyXAxisPropertyChanged(XAxisDataProperty propety, XAxisPropertyChangedEventArgs e)
+        protected virtual void NotifyXAxisPropertyChanged(XAxisDataProperty property, XAxisPropertyChangedEventArgs e)
         {
             if (XAxisPropertyChanged != null)
             {
-                XAxisPropertyChanged(propety, e);
+                XAxisPropertyChanged(property, e);
             }
         }
 
-        protected virtual void NotifyYAxisPropertyChanged(YAxisDataProperty propety, YAxisPropertyChangedEventArgs e)
+        protected virtual void NotifyYAxisPropertyChanged(YAxisDataProperty property, YAxisPropertyChangedEventArgs e)
         {
             if (YAxisPropertyChanged != null)
             {
-                YAxisPropertyChanged(propety, e);
+                YAxisPropertyChanged(property, e);
             }
         }
 
-        protected virtual void NotifyCursorPropertyChanged(CursorDataProperty propety, CursorPropertyChangedEventArgs e)
+        protected virtual void NotifyCursorPropertyChanged(CursorDataProperty property, CursorPropertyChangedEventArgs e)
         {
             if (CursorPropertyChanged != null)
             {
-                CursorPropertyChanged(propety, e);
+                CursorPropertyChanged(property, e);
             }
         }
 
-        protected virtual void NotifySeriesPropertyChanged(SeriesDataProperty propety, SeriesPropertyChangedEventArgs e)
+        protected virtual void NotifySeriesPropertyChanged(SeriesDataProperty property, SeriesPropertyChangedEventArgs e)
         {
             if (SeriesPropertyChanged != null)
             {
-                SeriesPropertyChanged(propety, e);
+                SeriesPropertyChanged(property, e);
             }
         }
 
-        protected virtual void NotifySeriesPropertyChangeRequest(SeriesDataProperty propety, int index, string name)
+        protected virtual void NotifySeriesPropertyChangeRequest(SeriesDataProperty property, int index, string name)
         {
             if (SeriesPropertyChangeRequest != null)
             {
-                SeriesPropertyChangeRequest(propety, new SeriesPropertyChangeRequestEventArgs(index, name));
+                SeriesPropertyChangeRequest(property, new SeriesPropertyChangeRequestEventArgs(index, name));
             }
         }
 
@@ -329,14 +329,14 @@ namespace TimeChartComponent
             CommandKey command = new CommandKey(e.Key, IsPressControl, IsPressShift);
             // A key not in the table is ignored here, so a key combination only gets handled below
             // if it is listed in the table, even with Nothing.
-            if (COMMAND_KYES.Where(pair => pair.Key == command).Count() == 0)
+            if (COMMAND_KEYS.Where(pair => pair.Key == command).Count() == 0)
             {
                 return;
             }
 
             // The lookup reads the modifier state again below, so both the table key and the
             // branches use live Ctrl and Shift state, with Alt ignored.
-            RequestCommands request = COMMAND_KYES[command];
+            RequestCommands request = COMMAND_KEYS[command];
             // A non-Nothing entry is raised to the host as a FunctionRequest and nothing else
             // happens; only Nothing entries fall through to the local handling below.
             if (request != RequestCommands.Nothing)

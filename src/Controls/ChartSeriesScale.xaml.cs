@@ -83,7 +83,7 @@ namespace TimeChartComponent.Controls
                     // 所有计算都依赖此公式
                     double position = value * (ScaleBoard.ActualHeight / Series.ScaleGridCount);
                     string val = GridToDataValue(value);
-                    ReviceScale(index, position, val);
+                    ReviseScale(index, position, val);
                     value += Series.ScaleInterval;
                     index++;
                 }
@@ -136,7 +136,7 @@ namespace TimeChartComponent.Controls
             ScaleBoard.Children.Add(label);
         }
 
-        private void ReviceScale(uint index, double position, string value)
+        private void ReviseScale(uint index, double position, string value)
         {
             // This relies on CreateScale adding each line right before its label. The n-th Line
             // and the n-th TextBlock then belong to the same tick. The tick count must match what

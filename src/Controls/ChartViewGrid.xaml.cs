@@ -29,7 +29,7 @@ namespace TimeChartComponent.Controls
 
             // The frame binds ChartData.ChartView through this control, so its DataContext must be
             // the control itself.
-            this.BoradFrame.DataContext = this;
+            this.BoardFrame.DataContext = this;
 
             // The cursor lines and markers bind to CursorPositionA/B/T on this control.
             this.CursorA.DataContext = this;
