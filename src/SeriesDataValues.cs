@@ -36,14 +36,14 @@ namespace TimeChartComponent
         /// </summary>
         public void AddItem(int index, double value, TimeSpan time)
         {
-            var i = new SeriesDataValue(index, value, time);
-            Items.Add(i);
+            var item = new SeriesDataValue(index, value, time);
+            Items.Add(item);
 
             // The event's index is wherever IndexOf finds the item after adding.
             NotifyCollectionChangedEventArgs arg = new NotifyCollectionChangedEventArgs(
                 NotifyCollectionChangedAction.Add,
-                i,
-                Items.IndexOf(i));
+                item,
+                Items.IndexOf(item));
 
             NotifyCollectionChanged(arg);
         }
@@ -54,13 +54,13 @@ namespace TimeChartComponent
         public void AddItem(SeriesDataValue value)
         {
             // The stored and reported item is the Clone() result, not the argument.
-            var i = value.Clone();
-            Items.Add(i);
+            var item = value.Clone();
+            Items.Add(item);
 
             NotifyCollectionChangedEventArgs arg = new NotifyCollectionChangedEventArgs(
                 NotifyCollectionChangedAction.Add,
-                i,
-                Items.IndexOf(i));
+                item,
+                Items.IndexOf(item));
 
             NotifyCollectionChanged(arg);
         }
@@ -71,15 +71,15 @@ namespace TimeChartComponent
         /// <param name="values"></param>
         public void AddItems(SeriesDataValue[] values)
         {
-            var i = new List<SeriesDataValue>(values);
+            var items = new List<SeriesDataValue>(values);
             Items.AddRange(values);
 
             // The event reports the whole batch, with the position of its first element as the
             // start index; an empty batch starts at the end.
             NotifyCollectionChangedEventArgs arg = new NotifyCollectionChangedEventArgs(
                 NotifyCollectionChangedAction.Add,
-                i,
-                Items.Count - i.Count);
+                items,
+                Items.Count - items.Count);
 
             NotifyCollectionChanged(arg);
         }
@@ -90,13 +90,13 @@ namespace TimeChartComponent
         /// <param name="values"></param>
         public void AddItems(List<SeriesDataValue> values)
         {
-            var i = new List<SeriesDataValue>(values);
+            var items = new List<SeriesDataValue>(values);
             Items.AddRange(values);
 
             NotifyCollectionChangedEventArgs arg = new NotifyCollectionChangedEventArgs(
                 NotifyCollectionChangedAction.Add,
-                i,
-                Items.Count - i.Count);
+                items,
+                Items.Count - items.Count);
 
             NotifyCollectionChanged(arg);
         }
@@ -106,13 +106,13 @@ namespace TimeChartComponent
         /// </summary>
         public void Clear()
         {
-            var i = new List<SeriesDataValue>(Items.ToArray());
+            var items = new List<SeriesDataValue>(Items.ToArray());
             Items.Clear();
 
             // Clearing is reported as one Remove of every former item, starting at index 0.
             NotifyCollectionChangedEventArgs arg = new NotifyCollectionChangedEventArgs(
                 NotifyCollectionChangedAction.Remove,
-                i,
+                items,
                 0);
 
             NotifyCollectionChanged(arg);
@@ -151,24 +151,24 @@ namespace TimeChartComponent
         /// <returns></returns>
         public List<SeriesDataValue> GetItems(TimeSpan sampling)
         {
-            var si = sampling.TotalMilliseconds;
-            if (si == 0)
+            var interval = sampling.TotalMilliseconds;
+            if (interval == 0)
             {
                 return GetItems();
             }
             // Walks the items in list order and keeps the first one at or after each multiple of
             // the interval. With 100 ms and times 0, 40, 120, 130, 250, it keeps 0, 120 and 250.
-            var ti = 0.0;
+            var nextTime = 0.0;
             var items = new List<SeriesDataValue>();
-            foreach (var i in Items)
+            foreach (var item in Items)
             {
-                if (ti <= i.Time.TotalMilliseconds)
+                if (nextTime <= item.Time.TotalMilliseconds)
                 {
-                    items.Add(i);
+                    items.Add(item);
 
                     // This is the next multiple of the interval after this item's time. For 120 ms
                     // at 100 ms it is 200.
-                    ti = sampling.TotalMilliseconds * (Math.Floor(i.Time.TotalMilliseconds / sampling.TotalMilliseconds) + 1);
+                    nextTime = sampling.TotalMilliseconds * (Math.Floor(item.Time.TotalMilliseconds / sampling.TotalMilliseconds) + 1);
                 }
             }
             return items;

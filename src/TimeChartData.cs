@@ -252,12 +252,12 @@ namespace TimeChartComponent
                     FindResultA = Math.Max(0, FindResultA - 1);
                 // Clamped to the table, so a large move stops at the first or last entry instead
                 // of throwing.
-                int PreviousIndexA = Math.Max(0, Math.Min(FindResultA + move, SamplingTable.Count - 1));
-                Cursors.CursorDataA = SamplingTable[PreviousIndexA].Index;
+                int NewIndexA = Math.Max(0, Math.Min(FindResultA + move, SamplingTable.Count - 1));
+                Cursors.CursorDataA = SamplingTable[NewIndexA].Index;
 
                 // Grid position of the new cursor, compared with the view edges. The view scrolls
                 // only when the cursor leaves it, aligning it with the edge it crossed.
-                var CurPosA = (double)PreviousIndexA / XAxis.XAxisGridDataCount;
+                var CurPosA = (double)NewIndexA / XAxis.XAxisGridDataCount;
                 if (XAxis.XAxisViewTopPosition > CurPosA)
                 {
                     SetViewPosition(ViewTargets.CursorA, ViewPositions.Left);
@@ -277,10 +277,10 @@ namespace TimeChartComponent
                     FindResultB = SamplingTable.Count;
                 else if ((SamplingTable[FindResultB].Index != Cursors.CursorDataB) && (0 < move))
                     FindResultB = Math.Max(0, FindResultB - 1);
-                int PreviousIndexB = Math.Max(0, Math.Min(FindResultB + move, SamplingTable.Count - 1));
-                Cursors.CursorDataB = SamplingTable[PreviousIndexB].Index;
+                int NewIndexB = Math.Max(0, Math.Min(FindResultB + move, SamplingTable.Count - 1));
+                Cursors.CursorDataB = SamplingTable[NewIndexB].Index;
 
-                var CurPosB = (double)PreviousIndexB / XAxis.XAxisGridDataCount;
+                var CurPosB = (double)NewIndexB / XAxis.XAxisGridDataCount;
                 if (XAxis.XAxisViewTopPosition > CurPosB)
                 {
                     SetViewPosition(ViewTargets.CursorB, ViewPositions.Left);

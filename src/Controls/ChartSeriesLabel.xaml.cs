@@ -111,19 +111,19 @@ namespace TimeChartComponent.Controls
 			if (this.ActualHeight != 0)
 			{
 				// ラベル部分のジオメトリーを再計算
-				PathFigure figure1 = new PathFigure();
-				figure1.StartPoint = new Point(0, 0);
+				PathFigure figure = new PathFigure();
+				figure.StartPoint = new Point(0, 0);
 				// The outline is 18 high whatever the control height is. It runs to 9 short of the
 				// right edge, then an arc closes the right end.
-				figure1.Segments.Add(new LineSegment(new Point(ActualWidth - 9, 0), true));
-				figure1.Segments.Add(new ArcSegment(new Point(ActualWidth, LABEL_ROUND_SIZE), new Size(9, LABEL_ROUND_SIZE), 0, false, SweepDirection.Clockwise, true));
-				figure1.Segments.Add(new LineSegment(new Point(0, LABEL_ROUND_SIZE), true));
-				figure1.Segments.Add(new LineSegment(new Point(0, 0), true));
+				figure.Segments.Add(new LineSegment(new Point(ActualWidth - 9, 0), true));
+				figure.Segments.Add(new ArcSegment(new Point(ActualWidth, LABEL_ROUND_SIZE), new Size(9, LABEL_ROUND_SIZE), 0, false, SweepDirection.Clockwise, true));
+				figure.Segments.Add(new LineSegment(new Point(0, LABEL_ROUND_SIZE), true));
+				figure.Segments.Add(new LineSegment(new Point(0, 0), true));
 
 				// A new geometry object is built each time, and the notification below makes the
 				// Path binding read it again.
 				this.LabelGeometry = new PathGeometry();
-				this.LabelGeometry.Figures.Add(figure1);
+				this.LabelGeometry.Figures.Add(figure);
 				// ジオメトリーの更新を通知
 				NotifyPropertyChanged("LabelGeometry");
 			}

@@ -55,14 +55,14 @@ namespace TimeChartComponent.Controls
                 double sub = Math.Ceiling(this.ChartData.XAxis.XAxisViewTopPosition) - this.ChartData.XAxis.XAxisViewTopPosition;
                 // Pixels per grid; with 800 pixels and 10 grids each tick is 80 apart, so the
                 // first tick above lands at 0.75 * 80 = 60.
-                double pos = this.ScaleCanvas.ActualWidth / this.ChartData.XAxis.XAxisViewGridCount;
-                double posPos = sub * pos;
+                double gridWidth = this.ScaleCanvas.ActualWidth / this.ChartData.XAxis.XAxisViewGridCount;
+                double position = sub * gridWidth;
                 // A tick exactly on the right edge is still drawn.
-                while (posPos <= this.ScaleCanvas.ActualWidth)
+                while (position <= this.ScaleCanvas.ActualWidth)
                 {
-                    this.CreateScale(this.GetScaleLabelText(index), posPos);
+                    this.CreateScale(this.GetScaleLabelText(index), position);
                     index += this.ChartData.XAxis.XAxisGridDataCount;
-                    posPos += pos;
+                    position += gridWidth;
                 }
             }
         }
